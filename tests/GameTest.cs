@@ -83,17 +83,71 @@ public abstract class GameTest : IDisposable
 		return tool;
 	}
 
-	/// <summary>Presses a tool, drags it by NGUI's messages onto the point and keeps it there for some seconds of physics.</summary>
+	/// <summary>A tool whose script sits on a child at the tool's place, as the tweezer and the pimple stick are built.</summary>
+	protected static T ChildTool<T> (GameObject tool, string press, string release) where T : MonoBehaviour
+	{
+		GameObject tip = Make (tool.name + "Tip", tool, 0f, 0f, typeof(BoxCollider), typeof(T));
+		ToolController controller = tool.GetComponent<ToolController> ();
+		controller.target = tip;
+		controller.pressMessage = press;
+		controller.releaseMessage = release;
+		return tip.GetComponent<T> ();
+	}
+
+	/// <summary>Targets at (x, y) and further right, each with the components given, and the tool's moves to them (TweenPosition 1 and up).</summary>
+	protected static GameObject[] Targets (GameObject root, GameObject tool, float x, float y, int count, params System.Type[] components)
+	{
+		GameObject[] targets = new GameObject[count];
+		for (int i = 0; i < count; i++) {
+			targets [i] = Make ("Target" + x + "_" + i, root, x + 60f * i, y, components);
+			tool.GetComponents<TweenPosition> () [i + 1].to = targets [i].transform.localPosition;
+		}
+		return targets;
+	}
+
+	/// <summary>Fills a level's other fields with placeholders; its ticks, Done button and checklist window start hidden.</summary>
+	protected static T FillLevel<T> (T level) where T : BaseMenu
+	{
+		Fill (level);
+		foreach (FieldInfo f in typeof(T).GetFields ())
+			if (f.Name.EndsWith ("Tick") || f.Name == "doneBtn" || f.Name == "checkListWindow")
+				((GameObject)f.GetValue (level)).SetActive (false);
+		return level;
+	}
+
+	/// <summary>Opens a level from its stage button on the map and closes its storyboard.</summary>
+	protected T OpenLevel<T> (string stageButton, params BaseMenu[] prefabs) where T : BaseMenu
+	{
+		Boot (prefabs);
+		menus.PushMenu (GameManager.GameState.MapScene);
+		Host.Step ();
+		MapScene map = Find<MapScene> ();
+		typeof(MapScene).GetMethod (stageButton).Invoke (map, new object[] { map.levelOneBtn });
+		Host.Step ();
+		T level = Find<T> ();
+		typeof(T).GetMethod ("StoryboardCrossBtnClicked").Invoke (level, null);
+		Host.Run (1.1f);
+		return level;
+	}
+
+	/// <summary>Presses a tool, drags it by NGUI's messages onto the point, holds it there for some seconds and lets go.</summary>
 	protected static void Drag (GameObject tool, Vector3 to, float hold = 0.1f)
 	{
 		tool.SendMessage ("OnPress", true);
 		Vector3 from = tool.transform.position;
 		tool.SendMessage ("OnDrag", new Vector2 (to.x - from.x, to.y - from.y));
 		Host.Run (hold);
+		tool.SendMessage ("OnPress", false);
 	}
 
-	protected static void Release (GameObject tool)
+	/// <summary>Where the tool's TweenPosition index moves it: onto its target index - 1.</summary>
+	protected static Vector3 Hit (GameObject tool, int index)
 	{
-		tool.SendMessage ("OnPress", false);
+		return tool.GetComponents<TweenPosition> () [index].to;
+	}
+
+	protected static Vector3 At (GameObject target)
+	{
+		return target.transform.position;
 	}
 }

@@ -95,16 +95,15 @@ public class RuleTests : GameTest
 		Host.Step ();
 
 		Drag (tool, new Vector3 (300f, 300f, 0f));
-		Assert.Equal (300f, tool.transform.localPosition.x);
-		Assert.Equal ("pressed Piece;", window.heard);
-		Release (tool);
-		Host.Run (1.1f);
+		Assert.Equal ("pressed Piece;released Piece;", window.heard);
+		Host.Run (0.5f);
+		Assert.InRange (tool.transform.localPosition.x, 101f, 299f);
+		Host.Run (0.6f);
 		Assert.Equal ("pressed Piece;released Piece;", window.heard);
 		Assert.Equal (100f, tool.transform.localPosition.x);
 
 		tool.GetComponent<ToolController> ().inUse = true;
 		Drag (tool, new Vector3 (300f, 300f, 0f));
-		Release (tool);
 		Host.Run (1.1f);
 		Assert.Equal (300f, tool.transform.localPosition.x);
 		Assert.Equal ("pressed Piece;released Piece;", window.heard);
