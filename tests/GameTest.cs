@@ -146,6 +146,14 @@ public abstract class GameTest : IDisposable
 		return tool.GetComponents<TweenPosition> () [index].to;
 	}
 
+	protected static GameObject Child (Component parent, string name)
+	{
+		for (int i = 0; i < parent.transform.childCount; i++)
+			if (parent.transform.GetChild (i).name == name)
+				return parent.transform.GetChild (i).gameObject;
+		return null;
+	}
+
 	protected static Vector3 At (GameObject target)
 	{
 		return target.transform.position;
