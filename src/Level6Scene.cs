@@ -105,6 +105,8 @@ public class Level6Scene : BaseMenu {
 		//Check for IAP purchase state
 		if (PlayerPrefs.GetString ("com.prideto.fashionfiasco.levels") == "True") {
 			//Start the timer
+			// Once only: Update has already started it when the purchase came first.
+			CancelInvoke ("StartTimer");
 			InvokeRepeating ("StartTimer", 1, 1);
 		}
 		else {
