@@ -10,6 +10,32 @@ public class Level2Tests : GameTest
 		return Make (name, root, x, -2000f, typeof(UISprite), typeof(LockUnlockItems));
 	}
 
+	/// <summary>The dress tool of levels 2 and 3: dropped on the body it slides the dress grid in.</summary>
+	public static GameObject DressTool (GameObject root, GameObject grid)
+	{
+		GameObject tool = Tool ("Dress", grid, 200f, -300f, null, "DressesPressed", "DressesReleased");
+		tool.AddComponent<LockUnlockItems> ();
+		DressGridController dress = tool.AddComponent<DressGridController> ();
+		dress.colNameOne = dress.colNameTwo = Make ("Body", root, 200f, 300f, typeof(BoxCollider));
+		dress.dressGrid = Make ("DressGrid", root, 0f, -2000f, typeof(TweenPosition));
+		dress.toolsGrid = grid;
+		Fill (dress);
+		return tool;
+	}
+
+	/// <summary>The shoe tool of levels 2 to 4: dropped on the feet it slides the shoe grid in.</summary>
+	public static GameObject ShoeTool (GameObject root, GameObject grid)
+	{
+		GameObject tool = Tool ("Shoe", grid, 400f, -300f, null, "ShoesPressed", "ShoesReleased");
+		tool.AddComponent<LockUnlockItems> ();
+		ShoesGridController shoe = tool.AddComponent<ShoesGridController> ();
+		shoe.colName = Make ("Feet", root, 400f, 300f, typeof(BoxCollider));
+		shoe.shoesGrid = Make ("ShoeGrid", root, 0f, -2500f, typeof(TweenPosition));
+		shoe.toolsGrid = grid;
+		Fill (shoe);
+		return tool;
+	}
+
 	static Level2Scene Prefab ()
 	{
 		Level2Scene level = global::Boot.Prefab<Level2Scene> (GameManager.GameState.Level2);
@@ -37,23 +63,10 @@ public class Level2Tests : GameTest
 		towel.objToNotify = root;
 		Fill (towel).faceExpression = level.faceExpression;
 
-		level.dressTool = Tool ("Dress", grid, 200f, -300f, null, "DressesPressed", "DressesReleased", 2);
-		level.dressTool.AddComponent<LockUnlockItems> ();
-		DressGridController dress = level.dressTool.AddComponent<DressGridController> ();
-		GameObject[] bodies = Targets (root, level.dressTool, 200f, 300f, 1, typeof(BoxCollider));
-		dress.colNameOne = dress.colNameTwo = bodies [0];
-		dress.dressGrid = level.dressGrid = Make ("DressGrid", root, 0f, -2000f, typeof(TweenPosition));
-		dress.toolsGrid = grid;
-		Fill (dress);
-
-		level.shoeTool = Tool ("Shoe", grid, 400f, -300f, null, "ShoesPressed", "ShoesReleased", 2);
-		level.shoeTool.AddComponent<LockUnlockItems> ();
-		ShoesGridController shoe = level.shoeTool.AddComponent<ShoesGridController> ();
-		shoe.colName = Targets (root, level.shoeTool, 400f, 300f, 1, typeof(BoxCollider)) [0];
-		shoe.shoesGrid = level.shoeGrid = Make ("ShoeGrid", root, 0f, -2500f, typeof(TweenPosition));
-		shoe.toolsGrid = grid;
-		Fill (shoe);
-
+		level.dressTool = DressTool (root, grid);
+		level.dressGrid = level.dressTool.GetComponent<DressGridController> ().dressGrid;
+		level.shoeTool = ShoeTool (root, grid);
+		level.shoeGrid = level.shoeTool.GetComponent<ShoesGridController> ().shoesGrid;
 		level.dressesList = new GameObject[] { Item ("PinkDress", root, 0f), Item ("BlueDress", root, 100f) };
 		level.shoesList = new GameObject[] { Item ("RedShoe", root, 200f), Item ("GoldShoe", root, 300f) };
 		level.minigameItem = new GameObject[] { level.towelTool };
@@ -123,7 +136,7 @@ public class Level2Tests : GameTest
 		Drag (level.towelTool, Hit (level.towelTool, 1), 0.6f);
 		Assert.True (level.towelTick.activeSelf);
 
-		Drag (level.dressTool, Hit (level.dressTool, 1));
+		Drag (level.dressTool, At (level.dressTool.GetComponent<DressGridController> ().colNameOne));
 		Assert.True (level.dressGrid.GetComponent<TweenPosition> ().enabled);
 		level.DressItemClicked (level.dressesList [0]);
 		Assert.Equal (GameManager.GameState.Store, menus.NavigationStackPeek ());
@@ -134,7 +147,7 @@ public class Level2Tests : GameTest
 		Assert.Equal ("Level2/Dresses/BlueDress", level.dressSp.GetComponent<UITexture> ().mainTexture.name);
 		Assert.True (level.dressTick.activeSelf);
 
-		Drag (level.shoeTool, Hit (level.shoeTool, 1));
+		Drag (level.shoeTool, At (level.shoeTool.GetComponent<ShoesGridController> ().colName));
 		Assert.True (level.shoeGrid.GetComponent<TweenPosition> ().enabled);
 		level.ShoeItemClicked (level.shoesList [1]);
 		Assert.Equal ("Level2/Shoes/GoldShoe", level.shoeSp.GetComponent<UITexture> ().mainTexture.name);

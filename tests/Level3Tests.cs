@@ -27,7 +27,7 @@ public class Level3Tests : GameTest
 		level.vaccumBtn = Tool ("VaccumBtn", root, -3000f, -500f, null, "", "");
 
 		level.showerTool = Tool ("Shower", grid, -200f, -300f, null, "", "");
-		ShowerController shower = Level1Tests.ChildTool<ShowerController> (level.showerTool, "ShowerPressed", "ShowerReleased");
+		ShowerController shower = ChildTool<ShowerController> (level.showerTool, "ShowerPressed", "ShowerReleased");
 		shower.colName1 = level.hairMud = Make ("HairMud", root, -200f, 300f, typeof(UISprite), typeof(BoxCollider));
 		shower.colName2 = level.dressMud = Make ("DressMud", root, -200f, 400f, typeof(UISprite), typeof(BoxCollider));
 		shower.waterDrops = Make ("WaterDrops", root, 0f, 300f, typeof(UITexture), typeof(BoxCollider), typeof(TweenRotation));
@@ -36,28 +36,16 @@ public class Level3Tests : GameTest
 		Fill (shower).faceExpression = level.faceExpression;
 
 		level.dryerTool = Tool ("Dryer", grid, 0f, -300f, null, "", "");
-		DryerController dryer = Level1Tests.ChildTool<DryerController> (level.dryerTool, "DryerPressed", "DryerReleased");
+		DryerController dryer = ChildTool<DryerController> (level.dryerTool, "DryerPressed", "DryerReleased");
 		dryer.waterDrops = shower.waterDrops;
 		Fill (dryer).faceExpression = level.faceExpression;
 		level.hairs = dryer.hairs;
 		level.dress = dryer.dress;
 
-		level.dressTool = Tool ("Dress", grid, 200f, -300f, null, "DressesPressed", "DressesReleased");
-		level.dressTool.AddComponent<LockUnlockItems> ();
-		DressGridController dress = level.dressTool.AddComponent<DressGridController> ();
-		dress.colNameOne = dress.colNameTwo = Make ("Body", root, 200f, 300f, typeof(BoxCollider));
-		dress.dressGrid = level.dressGrid = Make ("DressGrid", root, 0f, -2000f, typeof(TweenPosition));
-		dress.toolsGrid = grid;
-		Fill (dress);
-
-		level.shoeTool = Tool ("Shoe", grid, 400f, -300f, null, "ShoesPressed", "ShoesReleased");
-		level.shoeTool.AddComponent<LockUnlockItems> ();
-		ShoesGridController shoe = level.shoeTool.AddComponent<ShoesGridController> ();
-		shoe.colName = Make ("Feet", root, 400f, 300f, typeof(BoxCollider));
-		shoe.shoesGrid = level.shoeGrid = Make ("ShoeGrid", root, 0f, -2500f, typeof(TweenPosition));
-		shoe.toolsGrid = grid;
-		Fill (shoe);
-
+		level.dressTool = Level2Tests.DressTool (root, grid);
+		level.dressGrid = level.dressTool.GetComponent<DressGridController> ().dressGrid;
+		level.shoeTool = Level2Tests.ShoeTool (root, grid);
+		level.shoeGrid = level.shoeTool.GetComponent<ShoesGridController> ().shoesGrid;
 		level.dressesList = new GameObject[] { Level2Tests.Item ("SilkDress", root, 0f), Level2Tests.Item ("LaceDress", root, 100f) };
 		level.shoesList = new GameObject[] { Level2Tests.Item ("RubyShoe", root, 200f), Level2Tests.Item ("GlassShoe", root, 300f) };
 		level.minigameItem = new GameObject[] { level.dressTool };

@@ -13,7 +13,7 @@ public class Level4Tests : GameTest
 		level.faceExpression = Make ("Face", root, -1000f, 0f, typeof(UISprite));
 
 		level.powderTool = Tool ("Powder", grid, -400f, -300f, null, "", "", 6);
-		PowderBottleController powder = Level1Tests.ChildTool<PowderBottleController> (level.powderTool, "PowderBottlePressed", "PowderBottleReleased");
+		PowderBottleController powder = ChildTool<PowderBottleController> (level.powderTool, "PowderBottlePressed", "PowderBottleReleased");
 		GameObject[] burns = Targets (root, level.powderTool, -600f, 300f, 4, typeof(BoxCollider), typeof(UISprite), typeof(TweenAlpha));
 		powder.colNameOne = burns [0];
 		powder.colNameTwo = burns [1];
@@ -22,13 +22,13 @@ public class Level4Tests : GameTest
 		Fill (powder).faceExpression = level.faceExpression;
 
 		level.showerTool = Tool ("Shower", grid, -200f, -300f, null, "", "");
-		LevelFourShowerController shower = Level1Tests.ChildTool<LevelFourShowerController> (level.showerTool, "ShowerPressed", "ShowerReleased");
+		LevelFourShowerController shower = ChildTool<LevelFourShowerController> (level.showerTool, "ShowerPressed", "ShowerReleased");
 		shower.colName = Make ("Mud", root, -200f, 300f, typeof(UITexture), typeof(BoxCollider));
 		shower.decValueFO = 0.05f;
 		Fill (shower).faceExpression = level.faceExpression;
 
 		level.dryerTool = Tool ("Dryer", grid, 0f, -300f, null, "", "");
-		LevelFourDryerController dryer = Level1Tests.ChildTool<LevelFourDryerController> (level.dryerTool, "DryerPressed", "DryerReleased");
+		LevelFourDryerController dryer = ChildTool<LevelFourDryerController> (level.dryerTool, "DryerPressed", "DryerReleased");
 		dryer.hairs = Make ("Hairs", root, 0f, 300f, typeof(UISprite), typeof(BoxCollider), typeof(TweenRotation));
 		dryer.decValueFO = 0.05f;
 		Fill (dryer).faceExpression = level.faceExpression;
@@ -39,14 +39,8 @@ public class Level4Tests : GameTest
 		crown.colName = Make ("Head", root, 200f, 300f, typeof(BoxCollider));
 		Fill (crown);
 
-		level.shoeTool = Tool ("Shoe", grid, 400f, -300f, null, "ShoesPressed", "ShoesReleased");
-		level.shoeTool.AddComponent<LockUnlockItems> ();
-		ShoesGridController shoe = level.shoeTool.AddComponent<ShoesGridController> ();
-		shoe.colName = Make ("Feet", root, 400f, 300f, typeof(BoxCollider));
-		shoe.shoesGrid = level.shoeGrid = Make ("ShoeGrid", root, 0f, -2500f, typeof(TweenPosition));
-		shoe.toolsGrid = grid;
-		Fill (shoe);
-
+		level.shoeTool = Level2Tests.ShoeTool (root, grid);
+		level.shoeGrid = level.shoeTool.GetComponent<ShoesGridController> ().shoesGrid;
 		level.shoesList = new GameObject[] { Level2Tests.Item ("JadeShoe", root, 200f), Level2Tests.Item ("PearlShoe", root, 300f) };
 		level.minigameItem = new GameObject[] { level.crownTool };
 		FillLevel (level).crown.SetActive (false);

@@ -12,7 +12,7 @@ public class Level5Tests : GameTest
 		GameObject grid = level.toolsGrid = Make ("ToolsGrid", root, 0f, 0f, typeof(TweenPosition));
 
 		level.showerTool = Tool ("Shower", grid, -400f, -300f, null, "", "");
-		CartShowerController shower = Level1Tests.ChildTool<CartShowerController> (level.showerTool, "ShowerPressed", "ShowerReleased");
+		CartShowerController shower = ChildTool<CartShowerController> (level.showerTool, "ShowerPressed", "ShowerReleased");
 		shower.colName = Make ("Mud", root, -400f, 300f, typeof(UITexture), typeof(BoxCollider));
 		Fill (shower);
 
@@ -30,7 +30,7 @@ public class Level5Tests : GameTest
 
 		level.paintTool = Tool ("Paint", grid, 400f, -300f, null, "", "");
 		level.paintTool.AddComponent<TweenAlpha> ().enabled = false;
-		PaintBrushController paint = Level1Tests.ChildTool<PaintBrushController> (level.paintTool, "PaintBrushPressed", "PaintBrushReleased");
+		PaintBrushController paint = ChildTool<PaintBrushController> (level.paintTool, "PaintBrushPressed", "PaintBrushReleased");
 		paint.colName = level.cartRoof = Make ("Roof", root, 400f, 300f, typeof(UITexture), typeof(BoxCollider));
 		paint.FIvalue = 0.05f;
 		Fill (paint);
