@@ -43,7 +43,7 @@ public class DeviceTests : GameTest
 		string[] pngs = Directory.GetFiles (Application.persistentDataPath, "*.png");
 		Assert.Single (pngs);
 		byte[] png = File.ReadAllBytes (pngs [0]);
-		Assert.Equal (new byte[] { 137, 80, 78, 71 }, png [0..4]);
+		Assert.Equal (new byte[] { 137, 80, 78, 71, 13, 10, 26, 10, 0, 0, 0, 13 }, png [0..12]);
 		Assert.Equal (Screen.width, png [16] << 24 | png [17] << 16 | png [18] << 8 | png [19]);
 		Assert.Contains ("new android.content.Intent().setAction(android.content.Intent.ACTION_SEND)", Host.JavaCalls);
 		Assert.Contains ("new android.content.Intent().putExtra(android.content.Intent.EXTRA_STREAM, android.net.Uri.parse(file://" + pngs [0] + "))", Host.JavaCalls);

@@ -27,6 +27,7 @@ public abstract class GameTest : IDisposable
 
 	public void Dispose ()
 	{
+		Directory.Delete (Application.persistentDataPath, true);
 		Assert.Empty (Host.Errors);
 	}
 

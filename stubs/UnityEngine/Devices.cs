@@ -186,7 +186,7 @@ namespace UnityEngine
 
 		static void Chunk (Stream png, string type, byte[] data)
 		{
-			byte[] head = new byte[8];
+			byte[] head = new byte[4];
 			BigEndian (head, 0, (uint)data.Length);
 			byte[] body = System.Text.Encoding.ASCII.GetBytes (type).Concat (data).ToArray ();
 			uint crc = 0xFFFFFFFF;
@@ -197,7 +197,7 @@ namespace UnityEngine
 			}
 			byte[] tail = new byte[4];
 			BigEndian (tail, 0, ~crc);
-			png.Write (head, 4, 4);
+			png.Write (head, 0, 4);
 			png.Write (body, 0, body.Length);
 			png.Write (tail, 0, 4);
 		}
