@@ -37,7 +37,6 @@ namespace UnityEngine
 		{
 		}
 
-		public static Vector3 zero { get { return new Vector3 (0f, 0f, 0f); } }
 		public static Vector3 one { get { return new Vector3 (1f, 1f, 1f); } }
 
 		public static Vector3 Scale (Vector3 a, Vector3 b)
@@ -247,7 +246,6 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None = 0,
 		Escape = 27
 	}
 
