@@ -20,8 +20,9 @@ public class MenuManager : Singleton<MenuManager>
 
 	void Update ()
 	{
-		// The back key asks to quit on the main menu and goes back anywhere else.
-		if (Input.GetKeyDown (KeyCode.Escape) && navigationStack.Count > 0)
+		// The back key asks to quit on the main menu and goes back anywhere else; while the game is
+		// paused only the pause screen's Resume answers.
+		if (Input.GetKeyDown (KeyCode.Escape) && navigationStack.Count > 0 && !Singleton<GameManager>.Instance.isPaused)
 		{
 			if (NavigationStackPeek () == GameManager.GameState.MainMenu)
 				PushMenu (GameManager.GameState.ExitPopUp);

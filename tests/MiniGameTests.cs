@@ -132,6 +132,31 @@ public class MiniGameTests : GameTest
 		Assert.Equal (GameManager.GameState.GameOver, menus.NavigationStackPeek ());
 	}
 
+	[Fact]
+	public void J11_TheBackKeyLeavesThePausedMiniGamePausedAndThenGoesBackToTheExitPopup ()
+	{
+		Boot (Prefab (), MenuTests.Popup<ExitPopUp> (GameManager.GameState.ExitPopUp));
+		menus.PushMenu (GameManager.GameState.MapScene);
+		Host.Step ();
+		Find<MapScene> ().MiniGameClicked ();
+		Host.Step ();
+		MiniGame game = Find<MiniGame> ();
+		game.PauseButtonClicked ();
+		Host.PressKey (KeyCode.Escape);
+		Host.Step ();
+		Assert.Equal (GameManager.GameState.Minigame, menus.NavigationStackPeek ());
+
+		game.ResumeButtonClicked ();
+		for (int i = 0; i < 3; i++) {
+			Host.PressKey (KeyCode.Escape);
+			Host.Step ();
+		}
+		Assert.Equal (GameManager.GameState.ExitPopUp, menus.NavigationStackPeek ());
+		Find<ExitPopUp> ().ExitPopUpNoBtnCallback ();
+		Host.Run (1.1f);
+		Assert.Equal (GameManager.GameState.MainMenu, menus.NavigationStackPeek ());
+	}
+
 	[Theory]
 	[InlineData (5, 6)]
 	[InlineData (11, 11)]
