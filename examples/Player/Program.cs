@@ -85,6 +85,7 @@ public static class Boot
 	{
 		MainMenuScene menu = Prefab<MainMenuScene> (GameManager.GameState.MainMenu);
 		menu.NuttyParentalGate = Make ("NuttyParentalGate", menu.gameObject, 0f, -2000f, typeof(TweenPosition));
+		menu.NuttyParentalGate.GetComponent<TweenPosition> ().from = menu.NuttyParentalGate.transform.localPosition;
 		return menu;
 	}
 

@@ -33,7 +33,7 @@ public static class Unibiller
 	public static event Action<PurchasableItem> onPurchaseFailed;
 	public static event Action<PurchasableItem> onPurchaseRefunded;
 
-	/// <summary>For tests only: the next purchase or restore of this id is paid.</summary>
+	/// <summary>For tests only: every purchase or restore of this id is paid until Reset.</summary>
 	public static void MarkPaidForTest (string id)
 	{
 		paidForTest.Add (id);
