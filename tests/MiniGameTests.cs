@@ -55,7 +55,7 @@ public class MiniGameTests : GameTest
 
 	MiniGame Open (int savedIndex)
 	{
-		Boot (Prefab (), MenuTests.Popup<GameOver> (GameManager.GameState.GameOver));
+		Boot (Prefab (), MenuTests.Popup<GameOver> (GameManager.GameState.GameOver), MenuTests.Popup<ExitPopUp> (GameManager.GameState.ExitPopUp));
 		PlayerPrefs.SetInt ("MiniGameItemsIndex", savedIndex);
 		menus.PushMenu (GameManager.GameState.MapScene);
 		Host.Step ();
@@ -135,12 +135,7 @@ public class MiniGameTests : GameTest
 	[Fact]
 	public void J11_TheBackKeyLeavesThePausedMiniGamePausedAndThenGoesBackToTheExitPopup ()
 	{
-		Boot (Prefab (), MenuTests.Popup<ExitPopUp> (GameManager.GameState.ExitPopUp));
-		menus.PushMenu (GameManager.GameState.MapScene);
-		Host.Step ();
-		Find<MapScene> ().MiniGameClicked ();
-		Host.Step ();
-		MiniGame game = Find<MiniGame> ();
+		MiniGame game = Open (0);
 		game.PauseButtonClicked ();
 		Host.PressKey (KeyCode.Escape);
 		Host.Step ();
