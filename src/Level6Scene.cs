@@ -67,8 +67,9 @@ public class Level6Scene : BaseMenu {
 			//Set lock state in-app purchase success from the store
 			lockPreview.SetActive(false);
 
-			//Start the timer
-			InvokeRepeating ("StartTimer", 1, 1);
+			//Start the timer; while the storyboard shows, HideStoryBoard starts it
+			if (!storyBoardPanel.activeSelf)
+				InvokeRepeating ("StartTimer", 1, 1);
 
 			isLevelPurchased = true;
 		}
@@ -105,8 +106,6 @@ public class Level6Scene : BaseMenu {
 		//Check for IAP purchase state
 		if (PlayerPrefs.GetString ("com.prideto.fashionfiasco.levels") == "True") {
 			//Start the timer
-			// Once only: Update has already started it when the purchase came first.
-			CancelInvoke ("StartTimer");
 			InvokeRepeating ("StartTimer", 1, 1);
 		}
 		else {
@@ -124,6 +123,8 @@ public class Level6Scene : BaseMenu {
 		//Game end
 		if(score == 8)
 		{	
+			//Stop the clock so it can't end the won level
+			CancelInvoke ("StartTimer");
 
 			Singleton<SoundManager>.Instance.PlayLongSparkleSound();
 			UniversalAnalytics.LogEvent (Constants.GA_CATEGORY_TYPE_LEVEL_PROG, Constants.GA_ACTION_TYPE_LEVEL_STATES, "Level 6 Completed", 1);

@@ -64,6 +64,7 @@ public class LevelFourDryerController : MonoBehaviour {
 	public void DryerReleased()
 	{
 		Singleton<SoundManager>.Instance.StopInGameLoop();
+		transform.collider.enabled = false;
 		pointingArrow.SetActive(false);
 		transform.parent.GetComponent<UIDragObject>().enabled = false;
 		transform.parent.GetComponent<UISprite>().depth = 6;

@@ -27,6 +27,7 @@ public class Share : MonoBehaviour {
 		// Named by local time to the second, so two shares within one second write the same file.
 		string savePath = Path.Combine (Application.persistentDataPath, System.DateTime.Now.ToString ("yyyy-MM-dd-HHmmss") + ".png");
 		File.WriteAllBytes (savePath, screenTexture.EncodeToPNG ());
+		Destroy (screenTexture);
 
 		// The Android share intent is built only on device; in the editor the file is still
 		// written.
@@ -37,7 +38,7 @@ public class Share : MonoBehaviour {
 			AndroidJavaClass uriClass = new AndroidJavaClass ("android.net.Uri");
 			AndroidJavaObject uriObject = uriClass.CallStatic<AndroidJavaObject> ("parse", "file://" + savePath);
 			intentObject.Call<AndroidJavaObject> ("putExtra", intentClass.GetStatic<string> ("EXTRA_STREAM"), uriObject);
-			intentObject.Call<AndroidJavaObject> ("setType", "image/jpeg");
+			intentObject.Call<AndroidJavaObject> ("setType", "image/png");
 			AndroidJavaClass unity = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
 			AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject> ("currentActivity");
 			currentActivity.Call ("startActivity", intentObject);

@@ -76,9 +76,8 @@ public class TowelController : MonoBehaviour {
 		transform.GetComponent<UISprite>().depth = 6;
 		towelArrow.SetActive(false);
 		
-		// Completion reads colName's UISprite even when isTexture is set, so a texture target
-		// needs a UISprite there too.
-		if(colName.GetComponent<UISprite>().alpha>0)
+		// Completion reads the widget that cleaning fades: the UITexture when isTexture is set.
+		if((isTexture ? (UIWidget)colName.GetComponent<UITexture>() : colName.GetComponent<UISprite>()).alpha>0)
 		{
 			ShowSadFaceExpression();
 		}

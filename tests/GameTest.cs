@@ -116,8 +116,8 @@ public abstract class GameTest : IDisposable
 		return level;
 	}
 
-	/// <summary>Opens a level from its stage button on the map and closes its storyboard.</summary>
-	protected T OpenLevel<T> (string stageButton, params BaseMenu[] prefabs) where T : BaseMenu
+	/// <summary>Opens a level from its stage button on the map, its storyboard up.</summary>
+	protected T ShowLevel<T> (string stageButton, params BaseMenu[] prefabs) where T : BaseMenu
 	{
 		Boot (prefabs);
 		menus.PushMenu (GameManager.GameState.MapScene);
@@ -125,7 +125,13 @@ public abstract class GameTest : IDisposable
 		MapScene map = Find<MapScene> ();
 		typeof(MapScene).GetMethod (stageButton).Invoke (map, new object[] { map.levelOneBtn });
 		Host.Step ();
-		T level = Find<T> ();
+		return Find<T> ();
+	}
+
+	/// <summary>Opens a level from its stage button on the map and closes its storyboard.</summary>
+	protected T OpenLevel<T> (string stageButton, params BaseMenu[] prefabs) where T : BaseMenu
+	{
+		T level = ShowLevel<T> (stageButton, prefabs);
 		typeof(T).GetMethod ("StoryboardCrossBtnClicked").Invoke (level, null);
 		Host.Run (1.1f);
 		return level;

@@ -36,7 +36,7 @@ public class Level2Tests : GameTest
 		return tool;
 	}
 
-	static Level2Scene Prefab ()
+	static Level2Scene Prefab (bool textureDirt)
 	{
 		Level2Scene level = global::Boot.Prefab<Level2Scene> (GameManager.GameState.Level2);
 		GameObject root = level.gameObject;
@@ -58,7 +58,8 @@ public class Level2Tests : GameTest
 		level.towelTool = Tool ("Towel", grid, 0f, -300f, null, "TowelPressed", "TowelReleased", 2);
 		level.towelTool.AddComponent<LockUnlockItems> ();
 		TowelController towel = level.towelTool.AddComponent<TowelController> ();
-		towel.colName = Targets (root, level.towelTool, 0f, 300f, 1, typeof(BoxCollider), typeof(UISprite)) [0];
+		towel.colName = Targets (root, level.towelTool, 0f, 300f, 1, typeof(BoxCollider), textureDirt ? typeof(UITexture) : typeof(UISprite)) [0];
+		towel.isTexture = textureDirt;
 		towel.decValue = 0.05f;
 		towel.objToNotify = root;
 		Fill (towel).faceExpression = level.faceExpression;
@@ -92,10 +93,10 @@ public class Level2Tests : GameTest
 		return window;
 	}
 
-	Level2Scene Open ()
+	Level2Scene Open (bool textureDirt = false)
 	{
 		PlayerPrefs.SetString ("LevelOneDone", "True");
-		return OpenLevel<Level2Scene> ("LevelTwoClicked", Prefab (), Window (), MenuTests.Popup<MiniGamePopUp> (GameManager.GameState.MinigamePopUp),
+		return OpenLevel<Level2Scene> ("LevelTwoClicked", Prefab (textureDirt), Window (), MenuTests.Popup<MiniGamePopUp> (GameManager.GameState.MinigamePopUp),
 			MenuTests.Popup<Store> (GameManager.GameState.Store));
 	}
 
@@ -106,10 +107,12 @@ public class Level2Tests : GameTest
 		Host.Step ();
 	}
 
-	[Fact]
-	public void J5_BrushCrownTowelDressAndShoeFinishTheLevel ()
+	[Theory]
+	[InlineData (false)]
+	[InlineData (true)]
+	public void J5_BrushCrownTowelDressAndShoeFinishTheLevel (bool textureDirt)
 	{
-		Level2Scene level = Open ();
+		Level2Scene level = Open (textureDirt);
 		PushCrownWindow (level);
 		Assert.True (level.hairBrushTick.activeSelf);
 		Assert.True (level.hairBrushTool.GetComponent<BrushController> ().colName.GetComponent<UISprite> ().alpha <= 0f);

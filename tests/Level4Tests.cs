@@ -30,6 +30,7 @@ public class Level4Tests : GameTest
 		level.dryerTool = Tool ("Dryer", grid, 0f, -300f, null, "", "");
 		LevelFourDryerController dryer = ChildTool<LevelFourDryerController> (level.dryerTool, "DryerPressed", "DryerReleased");
 		dryer.hairs = Make ("Hairs", root, 0f, 300f, typeof(UISprite), typeof(BoxCollider), typeof(TweenRotation));
+		dryer.hairs.GetComponent<BoxCollider> ().size = new Vector3 (100f, 100f, 1f);
 		dryer.decValueFO = 0.05f;
 		Fill (dryer).faceExpression = level.faceExpression;
 
@@ -93,6 +94,10 @@ public class Level4Tests : GameTest
 		Drag (level.showerTool, At (shower.colName), 0.5f);
 		Assert.True (level.showerTick.activeSelf);
 		LevelFourDryerController dryer = level.dryerTool.GetComponentsInChildren<LevelFourDryerController> () [0];
+		Drag (level.dryerTool, At (dryer.hairs));
+		float alpha = dryer.hairs.GetComponent<UISprite> ().alpha;
+		Host.Run (1f);
+		Assert.Equal (alpha, dryer.hairs.GetComponent<UISprite> ().alpha);
 		Drag (level.dryerTool, At (dryer.hairs), 0.5f);
 		Assert.True (level.dryerTick.activeSelf);
 

@@ -20,9 +20,22 @@ public class Level67Tests : GameTest
 	}
 
 	[Fact]
+	public void J9_TheClockStartsWhenTheStoryboardCloses ()
+	{
+		Unibiller.MarkPaidForTest (InAppPurchaseX.SKU_PURCHASE_LEVELS);
+		Level6Scene level = ShowLevel<Level6Scene> ("LevelSixClicked", Level6 (), MenuTests.Popup<GameOver> (GameManager.GameState.GameOver));
+		Host.Run (61f);
+		Assert.Equal (GameManager.GameState.Level6, menus.NavigationStackPeek ());
+		level.StoryboardCrossBtnClicked ();
+		Host.Run (2.1f);
+		Assert.Equal ("59", level.timeLb.text);
+	}
+
+	[Fact]
 	public void J9_TheClockFallsBySecondsAndEightGemsFinishTheLevel ()
 	{
 		Level6Scene level = Open6 ();
+		Host.Run (1f);
 		int time = int.Parse (level.timeLb.text);
 		Host.Run (1f);
 		Assert.Equal (time - 1, int.Parse (level.timeLb.text));

@@ -396,6 +396,11 @@ namespace UnityEngine
 				Forget (c);
 				return;
 			}
+			if (!(obj is GameObject)) {
+				// An asset, such as a texture: freed.
+				obj.destroyed = true;
+				return;
+			}
 			GameObject root = (GameObject)obj;
 			if (root.activeInHierarchy)
 				ChangeActive (root, false);
