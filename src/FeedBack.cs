@@ -23,7 +23,7 @@ public class FeedBack : BaseMenu {
     public void FeedbackCrossButtonClicked() {
         // The hide runs only after the reverse scale tween finishes, so the popup shrinks before
         // the menu is popped.
-        basePopUp.GetComponent<TweenScale>().AddOnFinished(new EventDelegate.Callback(HideFeedbackPopup));
+        basePopUp.GetComponent<TweenScale>().AddOnFinished(HideFeedbackPopup);
         basePopUp.GetComponent<TweenScale>().PlayReverse();
         Singleton<SoundManager>.Instance.PlayButtonClickSound();
     }

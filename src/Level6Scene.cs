@@ -181,7 +181,7 @@ public class Level6Scene : BaseMenu {
 		obj.GetComponent<TweenScale>().PlayForward();
 		
 		//Update Tool tips count
-		int labelCount = int.Parse((((UILabel)levelLabels[obj.name])).text);
+		int labelCount = int.Parse(((UILabel)levelLabels[obj.name]).text);
 		((UILabel)levelLabels[obj.name]).text = (labelCount +=1) + "";
 		UpdateScore();
 		

@@ -165,7 +165,7 @@ public class MiniGame : BaseMenu
 			
 			GameObject obj = objQueue.Dequeue()as GameObject;
 			obj.transform.parent = objParent;
-			TweenPosition tp = (TweenPosition)obj.gameObject.AddComponent("TweenPosition");
+			TweenPosition tp = (TweenPosition)obj.AddComponent("TweenPosition");
 			// A correct pick flies the item 120 units right and 120 down over 0.15 seconds. The
 			// colliders re-enable and the grid repositions once that time has passed.
 			setTweenPositionValues(tp, obj.transform.localPosition, new Vector3(obj.transform.localPosition.x + 120, obj.transform.localPosition.y - 120, 0f), true, 0.15f);
@@ -201,7 +201,7 @@ public class MiniGame : BaseMenu
 
 			GameObject obj = objQueue.Dequeue () as GameObject;
 			obj.transform.parent = objParent;
-			TweenPosition tp = (TweenPosition)obj.gameObject.AddComponent("TweenPosition");
+			TweenPosition tp = (TweenPosition)obj.AddComponent("TweenPosition");
 			setTweenPositionValues(tp, obj.transform.localPosition, new Vector3(obj.transform.localPosition.x - 120, obj.transform.localPosition.y - 120, 0f), true, 0.15f);
 			Singleton<SoundManager>.Instance.PlayPopUpSound();
 			tp.PlayForward();

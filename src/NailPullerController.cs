@@ -73,7 +73,7 @@ public class NailPullerController : MonoBehaviour
 		// A new TweenPosition is added on every pull, after the existing ones, so indices 0 to 4
 		// still point to the same tweens.
 		TweenPosition tp = (TweenPosition)transform.parent.gameObject.AddComponent ("TweenPosition");
-		setTweenPositionValues (tp, transform.parent.transform.localPosition, pos, true, 0.5f);
+		setTweenPositionValues (tp, transform.parent.localPosition, pos, true, 0.5f);
 		tp.PlayForward ();
 		this.Invoke ("ResettingTool", 0.5f);
 	}

@@ -26,7 +26,6 @@ public class PaintBrushController : MonoBehaviour {
 	{
 		transform.collider.enabled = true;
 		handPointer.SetActive(false);
-		transform.collider.enabled = true;
 		transform.parent.GetComponent<UISprite>().depth = 7;
 	}
 	public void PaintBrushReleased()

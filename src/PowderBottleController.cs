@@ -116,9 +116,9 @@ public class PowderBottleController : MonoBehaviour
 	{
 		// Shakes between the current position and a point offset by (+35, +45). It is started by
 		// enabling the tween, not by PlayForward.
-		base.transform.parent.GetComponents<TweenPosition> () [5].from = base.transform.parent.localPosition;
-		base.transform.parent.GetComponents<TweenPosition> () [5].to = new Vector3 (base.transform.parent.localPosition.x + 35, base.transform.parent.localPosition.y + 45, 0);
-		base.transform.parent.GetComponents<TweenPosition> () [5].enabled = true;
+		transform.parent.GetComponents<TweenPosition> () [5].from = transform.parent.localPosition;
+		transform.parent.GetComponents<TweenPosition> () [5].to = new Vector3 (transform.parent.localPosition.x + 35, transform.parent.localPosition.y + 45, 0);
+		transform.parent.GetComponents<TweenPosition> () [5].enabled = true;
 		// Powder starts 0.7s into the shake.
 		this.Invoke ("ShowPowderParticle", 0.7f);
 		// Cancels the sad face that ShowSmilyFace scheduled on press, so the open face holds
@@ -151,12 +151,12 @@ public class PowderBottleController : MonoBehaviour
 	void ResetPowderBottle ()
 	{
 		powderParticle.particleEmitter.emit = false;
-		base.transform.parent.GetComponents<TweenPosition> () [5].enabled = false;
-		base.transform.parent.collider.enabled = true;
-		base.transform.parent.GetComponent<UIDragObject> ().enabled = true;
-		base.transform.parent.GetComponent<ToolController> ().inUse = false;
-		base.transform.parent.GetComponent<ToolController> ().enabled = true;
-		base.transform.parent.GetComponent<ToolController> ().OnPress (false);
+		transform.parent.GetComponents<TweenPosition> () [5].enabled = false;
+		transform.parent.collider.enabled = true;
+		transform.parent.GetComponent<UIDragObject> ().enabled = true;
+		transform.parent.GetComponent<ToolController> ().inUse = false;
+		transform.parent.GetComponent<ToolController> ().enabled = true;
+		transform.parent.GetComponent<ToolController> ().OnPress (false);
 		if (isBurn1) {
 			burnParticle1.SetActive (false);
 		}
@@ -173,11 +173,11 @@ public class PowderBottleController : MonoBehaviour
 		// The level is told only after all four burns are treated. The bottle's collider stays off
 		// so it cannot be dragged again.
 		if (isBurn1 && isBurn2 && isBurn3 && isBurn4) {
-			this.transform.parent.gameObject.collider.enabled = false;	
+			transform.parent.collider.enabled = false;	
 			GameObject.FindGameObjectWithTag ("Level4").SendMessage ("ToolsUtilizationDone", "powder", SendMessageOptions.DontRequireReceiver);
 		}
 		// Rewinds the rotation so the next burn's PlayForward starts from upright.
-		base.transform.parent.GetComponent<TweenRotation> ().ResetToBeginning ();
+		transform.parent.GetComponent<TweenRotation> ().ResetToBeginning ();
 	}
 
 	void ShowSmilyFace ()
