@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class BrokenGlassWindowPuzzle : MonoBehaviour
 {
-	private GameObject obj;
+	private GameObject piece;
 	public Vector3 pos;
 	public string colName;
 	public GameObject objToNotify;
@@ -14,7 +14,7 @@ public class BrokenGlassWindowPuzzle : MonoBehaviour
 	void OnTriggerEnter (Collider col)
 	{
 		if (col.name == colName) {
-			obj = col.gameObject;
+			piece = col.gameObject;
 			transform.collider.enabled = false;
 			col.enabled = false;
 			col.GetComponent<UIDragObject> ().enabled = false;

@@ -37,9 +37,9 @@ public class CrossPromoBanner : MonoBehaviour
 	/// </summary>
 	public void OnCrossPromoIconClicked(string id)
 	{
-		int iD = int.Parse(id);
+		int iconNumber = int.Parse(id);
 
-		switch(iD)
+		switch(iconNumber)
 		{
 		case 1:
 			UniversalAnalytics.LogEvent("CrossPromo", "Click", crossPromoId1, 1);

@@ -27,8 +27,8 @@ public class CrownDirtController : MonoBehaviour {
 	
 	public void CrownPressed()
 	{
-		LockUnlockItems li = transform.GetComponent<LockUnlockItems>();
-		if(li.isLocked)
+		LockUnlockItems lockScript = transform.GetComponent<LockUnlockItems>();
+		if(lockScript.isLocked)
 		{
 			transform.GetComponent<UIDragObject>().mPressed = false;
 			transform.GetComponent<ToolController>().OnPress(false);

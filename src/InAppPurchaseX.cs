@@ -203,45 +203,45 @@ public class InAppPurchaseX : MonoBehaviour {
 	/// its first slot is set; only that slot is checked.
 	/// </summary>
 	void unlockMiniGameItems(){
-		foreach (LockUnlockItems adsFreeChecker in GameManager.Instance.LevelOneMiniGameItem) {
-			adsFreeChecker.SaveData();
+		foreach (LockUnlockItems item in GameManager.Instance.LevelOneMiniGameItem) {
+			item.SaveData();
 		}
-		foreach (LockUnlockItems adsFreeChecker in GameManager.Instance.LevelTwoMiniGameItem) {
-			adsFreeChecker.SaveData();
+		foreach (LockUnlockItems item in GameManager.Instance.LevelTwoMiniGameItem) {
+			item.SaveData();
 		}
-		foreach (LockUnlockItems adsFreeChecker in GameManager.Instance.LevelThreeMiniGameItem) {
-			adsFreeChecker.SaveData();
+		foreach (LockUnlockItems item in GameManager.Instance.LevelThreeMiniGameItem) {
+			item.SaveData();
 		}
-		foreach (LockUnlockItems adsFreeChecker in GameManager.Instance.LevelFourMiniGameItem) {
-			adsFreeChecker.SaveData();
+		foreach (LockUnlockItems item in GameManager.Instance.LevelFourMiniGameItem) {
+			item.SaveData();
 		}
-		foreach (LockUnlockItems adsFreeChecker in GameManager.Instance.LevelFiveMiniGameItem) {
-			adsFreeChecker.SaveData();
+		foreach (LockUnlockItems item in GameManager.Instance.LevelFiveMiniGameItem) {
+			item.SaveData();
 		}
 		//mini game items
 		if ((GameManager.Instance.LevelOneMiniGameToolItem.Length > 0) && (GameManager.Instance.LevelOneMiniGameToolItem [0] != null)) {
-			foreach (GameObject cloth in GameManager.Instance.LevelOneMiniGameToolItem) {
-				cloth.GetComponent<LockUnlockItems>().SaveData();
+			foreach (GameObject tool in GameManager.Instance.LevelOneMiniGameToolItem) {
+				tool.GetComponent<LockUnlockItems>().SaveData();
 			}
 		}
 		if ((GameManager.Instance.LevelTwoMiniGameToolItem.Length > 0) && (GameManager.Instance.LevelTwoMiniGameToolItem [0] != null)) {
-			foreach (GameObject cloth in GameManager.Instance.LevelTwoMiniGameToolItem) {
-				cloth.GetComponent<LockUnlockItems>().SaveData();
+			foreach (GameObject tool in GameManager.Instance.LevelTwoMiniGameToolItem) {
+				tool.GetComponent<LockUnlockItems>().SaveData();
 			}
 		}
 		if ((GameManager.Instance.LevelThreeMiniGameToolItem.Length > 0) && (GameManager.Instance.LevelThreeMiniGameToolItem [0] != null)) {
-			foreach (GameObject cloth in GameManager.Instance.LevelThreeMiniGameToolItem) {
-				cloth.GetComponent<LockUnlockItems>().SaveData();
+			foreach (GameObject tool in GameManager.Instance.LevelThreeMiniGameToolItem) {
+				tool.GetComponent<LockUnlockItems>().SaveData();
 			}
 		}
 		if ((GameManager.Instance.LevelFourMiniGameToolItem.Length > 0) && (GameManager.Instance.LevelFourMiniGameToolItem [0] != null)) {
-			foreach (GameObject cloth in GameManager.Instance.LevelFourMiniGameToolItem) {
-				cloth.GetComponent<LockUnlockItems>().SaveData();
+			foreach (GameObject tool in GameManager.Instance.LevelFourMiniGameToolItem) {
+				tool.GetComponent<LockUnlockItems>().SaveData();
 			}
 		}
 		if ((GameManager.Instance.LevelFiveMiniGameToolItem.Length > 0) && (GameManager.Instance.LevelFiveMiniGameToolItem [0] != null)) {
-			foreach (GameObject cloth in GameManager.Instance.LevelFiveMiniGameToolItem) {
-				cloth.GetComponent<LockUnlockItems>().SaveData();
+			foreach (GameObject tool in GameManager.Instance.LevelFiveMiniGameToolItem) {
+				tool.GetComponent<LockUnlockItems>().SaveData();
 			}
 		}
 		// Written after every item is saved, then saved together with them.
@@ -254,20 +254,20 @@ public class InAppPurchaseX : MonoBehaviour {
 	/// slot is set.
 	/// </summary>
 	public void purchaseWadrobe(){
-		foreach (LockUnlockItems adsFreeChecker in GameManager.Instance.levelTwoDressesList) {
-			adsFreeChecker.SaveData();
+		foreach (LockUnlockItems item in GameManager.Instance.levelTwoDressesList) {
+			item.SaveData();
 		}
-		foreach (LockUnlockItems adsFreeChecker in GameManager.Instance.levelThreeDressesList) {
-			adsFreeChecker.SaveData();
+		foreach (LockUnlockItems item in GameManager.Instance.levelThreeDressesList) {
+			item.SaveData();
 		}
-		foreach (LockUnlockItems adsFreeChecker in GameManager.Instance.levelTwoShoesList) {
-			adsFreeChecker.SaveData();
+		foreach (LockUnlockItems item in GameManager.Instance.levelTwoShoesList) {
+			item.SaveData();
 		}
-		foreach (LockUnlockItems adsFreeChecker in GameManager.Instance.levelThreeShoesList) {
-			adsFreeChecker.SaveData();
+		foreach (LockUnlockItems item in GameManager.Instance.levelThreeShoesList) {
+			item.SaveData();
 		}
-		foreach (LockUnlockItems adsFreeChecker in GameManager.Instance.levelFourShoesList) {
-			adsFreeChecker.SaveData();
+		foreach (LockUnlockItems item in GameManager.Instance.levelFourShoesList) {
+			item.SaveData();
 		}
 
 		//wadrobe purchases
@@ -307,8 +307,8 @@ public class InAppPurchaseX : MonoBehaviour {
 	/// </summary>
 	public void purchaseLevels(){
 		int levelIconplaceholder = 5;
-		foreach (LockUnlockItems adsFreeChecker in GameManager.Instance.levelsList) {
-			adsFreeChecker.SaveData();
+		foreach (LockUnlockItems item in GameManager.Instance.levelsList) {
+			item.SaveData();
 		}
 		if ((GameManager.Instance.levels.Length > 0) && (GameManager.Instance.levels [0] != null)) {
 			foreach (GameObject level in GameManager.Instance.levels) {

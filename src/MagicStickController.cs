@@ -73,10 +73,10 @@ public class MagicStickController : MonoBehaviour {
     }
     public void MagicStickPressed()
     {
-        LockUnlockItems l = transform.GetComponent<LockUnlockItems>();
+        LockUnlockItems lockScript = transform.GetComponent<LockUnlockItems>();
         // A locked stick opens the mini-game popup instead of starting a drag, with mini-game
         // index 0.
-        if (l.isLocked)
+        if (lockScript.isLocked)
         {
             // Clears the press state so the stick is not left held while the popup is shown.
             transform.GetComponent<UIDragObject>().mPressed = false;

@@ -24,10 +24,10 @@ public class MiniGamePopUp : BaseMenu
 	public void CrossButtonClicked()
 	{
 		basePopup.GetComponent<TweenScale>().PlayReverse ();
-		Invoke ("HideStorePopup", 1);
+		Invoke ("HideMiniGamePopup", 1);
 	}
 	
-	void HideStorePopup()
+	void HideMiniGamePopup()
 	{
 		Singleton<MenuManager>.Instance.PopMenu ();
 	}

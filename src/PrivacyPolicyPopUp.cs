@@ -4,7 +4,7 @@ public class PrivacyPolicyPopUp : BaseMenu
 {
 	public GameObject basePopUp;
 
-	private void HideFeedbackPopup()
+	private void HidePrivacyPolicyPopup()
 	{
 		Singleton<GameManager>.Instance.isPaused = false;
 		Singleton<MenuManager>.Instance.PopMenu();
@@ -17,7 +17,7 @@ public class PrivacyPolicyPopUp : BaseMenu
 	{
 		Singleton<SoundManager>.Instance.PlayButtonClickSound ();
 		basePopUp.GetComponent<TweenPosition>().PlayReverse();
-		basePopUp.GetComponent<TweenPosition>().AddOnFinished(HideFeedbackPopup);
+		basePopUp.GetComponent<TweenPosition>().AddOnFinished(HidePrivacyPolicyPopup);
 	}
 
 }

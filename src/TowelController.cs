@@ -52,8 +52,8 @@ public class TowelController : MonoBehaviour {
 	{
 		// Locked towel cancels the drag and opens the unlock popup for minigame index 1 instead of
 		// cleaning.
-		LockUnlockItems li = transform.GetComponent<LockUnlockItems>();
-		if(li.isLocked)
+		LockUnlockItems lockScript = transform.GetComponent<LockUnlockItems>();
+		if(lockScript.isLocked)
 		{
 			transform.GetComponent<UIDragObject>().mPressed = false;
 			transform.GetComponent<ToolController>().OnPress(false);
