@@ -18,10 +18,6 @@ public class Constants {
 	
 	// Network Actions
 	public static string GA_ACTION_TYPE_INAPP_STORE = "IAP Store";
-	/// <summary>
-	/// OnPurchaseComplete spells this text out for some purchases, so keep both equal to group all
-	/// purchase events together.
-	/// </summary>
 	public static string GA_ACTION_TYPE_INAPP_PURCHASE = "IAP Purchase";
 	public static string GA_ACTION_TYPE_SHARE = "Share";
 	public static string GA_ACTION_TYPE_AD_REQUESTED = "Ad Requested";

@@ -45,35 +45,35 @@ public class CrossPromoBanner : MonoBehaviour
 			UniversalAnalytics.LogEvent("CrossPromo", "Click", crossPromoId1, 1);
 			// The market scheme opens the store app page directly; it works only where a handler
 			// for that scheme is installed.
-			Application.OpenURL("market://details?id=com.prideto.little.tailor");
+			Application.OpenURL("market://details?id=" + crossPromoId1);
 			break;
 		case 2:
 			UniversalAnalytics.LogEvent("CrossPromo", "Click", crossPromoId2, 1);
-			Application.OpenURL("market://details?id=com.prideto.princess.tailor");
+			Application.OpenURL("market://details?id=" + crossPromoId2);
 			break;
 		case 3:
 			UniversalAnalytics.LogEvent("CrossPromo", "Click", crossPromoId3, 1);
-			Application.OpenURL("market://details?id=com.prideto.princess.hair.salon");
+			Application.OpenURL("market://details?id=" + crossPromoId3);
 			break;
 		case 4:
 			UniversalAnalytics.LogEvent("CrossPromo", "Click", crossPromoId4, 1);
-			Application.OpenURL("market://details?id=com.prideto.little.princess.tailor");
+			Application.OpenURL("market://details?id=" + crossPromoId4);
 			break;
 		case 5:
 			UniversalAnalytics.LogEvent("CrossPromo", "Click", crossPromoId5, 1);
-			Application.OpenURL("market://details?id=com.prideto.mommy.beauty.salon");
+			Application.OpenURL("market://details?id=" + crossPromoId5);
 			break;
 		case 6:
 			UniversalAnalytics.LogEvent("CrossPromo", "Click", crossPromoId6, 1);
-			Application.OpenURL("market://details?id=com.prideto.newborn.pony");
+			Application.OpenURL("market://details?id=" + crossPromoId6);
 			break;
 		case 7:
 			UniversalAnalytics.LogEvent("CrossPromo", "Click", crossPromoId7, 1);
-			Application.OpenURL("market://details?id=com.prideto.fashionmania");
+			Application.OpenURL("market://details?id=" + crossPromoId7);
 			break;
 		case 8:
 			UniversalAnalytics.LogEvent("CrossPromo", "Click", crossPromoId8, 1);
-			Application.OpenURL("market://details?id=com.prideto.naildoctor");
+			Application.OpenURL("market://details?id=" + crossPromoId8);
 			break;
 
 		default:

@@ -115,7 +115,7 @@ public class InAppPurchaseX : MonoBehaviour {
 		switch (purchase.Id){
 		case SKU_PURCHASE_ALL:
 			//Call GA
-			UniversalAnalytics.LogEvent(Constants.GA_CATEGORY_TYPE_INAPP , "IAP Purchase" , "Everything Purchases" ,1);
+			UniversalAnalytics.LogEvent(Constants.GA_CATEGORY_TYPE_INAPP , Constants.GA_ACTION_TYPE_INAPP_PURCHASE , "Everything Purchases" ,1);
 			purchaseLevels ();
 			purchaseWadrobe ();
 			unlockMiniGameItems ();
@@ -125,12 +125,12 @@ public class InAppPurchaseX : MonoBehaviour {
 			break;
 		case SKU_PURCHASE_WADROBE:
 			//Call GA
-			UniversalAnalytics.LogEvent(Constants.GA_CATEGORY_TYPE_INAPP , "IAP Purchase" , "Wadrobe Purchases" ,1);
+			UniversalAnalytics.LogEvent(Constants.GA_CATEGORY_TYPE_INAPP , Constants.GA_ACTION_TYPE_INAPP_PURCHASE , "Wadrobe Purchases" ,1);
 			purchaseWadrobe ();
 			break;
 		case SKU_PURCHASE_LEVELS:
 			//Call GA
-			UniversalAnalytics.LogEvent(Constants.GA_CATEGORY_TYPE_INAPP , "IAP Purchase" , "Levels Purchases" ,1);
+			UniversalAnalytics.LogEvent(Constants.GA_CATEGORY_TYPE_INAPP , Constants.GA_ACTION_TYPE_INAPP_PURCHASE , "Levels Purchases" ,1);
 			purchaseLevels ();
 			PlayerPrefs.SetString(SKU_PURCHASE_LEVELS,"True");
 			break;

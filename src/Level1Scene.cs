@@ -43,7 +43,7 @@ public class Level1Scene : BaseMenu {
 
         // Check for new users to level 1
         if (PlayerPrefs.GetString("IsLevel1UniqueUser") != "True") {
-            UniversalAnalytics.LogEvent("Level Progression", "Level Stats", "Level 1 - First Time Played ", 1);
+            UniversalAnalytics.LogEvent(Constants.GA_CATEGORY_TYPE_LEVEL_PROG, Constants.GA_ACTION_TYPE_LEVEL_STATES, "Level 1 - First Time Played ", 1);
             PlayerPrefs.SetString("IsLevel1UniqueUser", "True");
             PlayerPrefs.Save();
         }

@@ -51,7 +51,7 @@ public class Level2Scene : BaseMenu {
 
         // Check for new users to level 2
         if (PlayerPrefs.GetString("IsLevel2UniqueUser") != "True") {
-            UniversalAnalytics.LogEvent("Level Progression", "Level Stats", "Level 2 - First Time Played ", 1);
+            UniversalAnalytics.LogEvent(Constants.GA_CATEGORY_TYPE_LEVEL_PROG, Constants.GA_ACTION_TYPE_LEVEL_STATES, "Level 2 - First Time Played ", 1);
             PlayerPrefs.SetString("IsLevel2UniqueUser", "True");
             PlayerPrefs.Save();
         }

@@ -52,7 +52,7 @@ public class Level3Scene : BaseMenu
         // it is saved.
         if (PlayerPrefs.GetString("IsLevel3UniqueUser") != "True")
         {
-            UniversalAnalytics.LogEvent("Level Progression", "Level Stats", "Level 3 - First Time Played ", 1);
+            UniversalAnalytics.LogEvent(Constants.GA_CATEGORY_TYPE_LEVEL_PROG, Constants.GA_ACTION_TYPE_LEVEL_STATES, "Level 3 - First Time Played ", 1);
             PlayerPrefs.SetString("IsLevel3UniqueUser", "True");
             PlayerPrefs.Save();
         }

@@ -33,7 +33,7 @@ public class Level4Scene : BaseMenu
 
         if (PlayerPrefs.GetString("IsLevel4UniqueUser") != "True")
         {
-            UniversalAnalytics.LogEvent("Level Progression", "Level Stats", "Level 4 - First Time Played ", 1);
+            UniversalAnalytics.LogEvent(Constants.GA_CATEGORY_TYPE_LEVEL_PROG, Constants.GA_ACTION_TYPE_LEVEL_STATES, "Level 4 - First Time Played ", 1);
             PlayerPrefs.SetString("IsLevel4UniqueUser", "True");
             PlayerPrefs.Save();
         }

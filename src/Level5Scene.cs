@@ -72,7 +72,7 @@ public class Level5Scene : BaseMenu {
 		// so a crash later in Start cannot log it twice.
 		if(PlayerPrefs.GetString("IsLevel5UniqueUser") != "True")
 		{
-			UniversalAnalytics.LogEvent ("Level Progression", "Level Stats", "Level 5 - First Time Played ", 1);
+			UniversalAnalytics.LogEvent (Constants.GA_CATEGORY_TYPE_LEVEL_PROG, Constants.GA_ACTION_TYPE_LEVEL_STATES, "Level 5 - First Time Played ", 1);
 			PlayerPrefs.SetString("IsLevel5UniqueUser","True");
 			PlayerPrefs.Save();
 		}

@@ -41,7 +41,7 @@ public class Level6Scene : BaseMenu {
 
 		if(PlayerPrefs.GetString("IsLevel6UniqueUser") != "True")
 		{
-			UniversalAnalytics.LogEvent ("Level Progression", "Level Stats", "Level 6 - First Time Played ", 1);
+			UniversalAnalytics.LogEvent (Constants.GA_CATEGORY_TYPE_LEVEL_PROG, Constants.GA_ACTION_TYPE_LEVEL_STATES, "Level 6 - First Time Played ", 1);
 			PlayerPrefs.SetString("IsLevel6UniqueUser","True");
 			PlayerPrefs.Save();
 		}

@@ -25,7 +25,7 @@ public class Level7Scene : BaseMenu {
 
 		if(PlayerPrefs.GetString("IsLevel7UniqueUser") != "True")
 		{
-			UniversalAnalytics.LogEvent ("Level Progression", "Level Stats", "Level 7 - First Time Played ", 1);
+			UniversalAnalytics.LogEvent (Constants.GA_CATEGORY_TYPE_LEVEL_PROG, Constants.GA_ACTION_TYPE_LEVEL_STATES, "Level 7 - First Time Played ", 1);
 			PlayerPrefs.SetString("IsLevel7UniqueUser","True");
 			PlayerPrefs.Save();
 		}

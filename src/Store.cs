@@ -49,7 +49,7 @@ public class Store : BaseMenu
 
 	public void StoreCrossButtonClicked()
 	{
-		UniversalAnalytics.LogEvent ("IAP", "IAP Exits", "IAP Store Exits ", 1);
+		UniversalAnalytics.LogEvent (Constants.GA_CATEGORY_TYPE_INAPP, "IAP Exits", "IAP Store Exits ", 1);
 		Singleton<SoundManager>.Instance.PlayButtonClickSound ();
 		basePopUp.GetComponent<TweenScale>().PlayReverse ();
 		Invoke ("HideStorePopup", 1);
