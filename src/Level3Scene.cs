@@ -354,8 +354,8 @@ public class Level3Scene : BaseMenu
     public void StoryboardCrossBtnClicked()
     {
 		SoundManager.Instance.PlayButtonClickSound();
-        // Uses the second TweenPosition on the storyboard base; the first is presumably its entry
-        // tween. HideStoryBoard runs after 1 s so the exit tween can finish first.
+        // Uses the second TweenPosition on the storyboard base, its exit tween. HideStoryBoard runs
+        // after 1 s so the exit tween can finish first.
         storyBoardBase.GetComponents<TweenPosition>()[1].PlayForward();
         Invoke("HideStoryBoard", 1f);
     }

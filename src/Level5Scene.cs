@@ -289,7 +289,7 @@ public class Level5Scene : BaseMenu {
 		checkListWindow.GetComponent<TweenPosition>().PlayReverse();
 	}
 	
-	//Actions post Grammar Guidance Tool task - Wheel repairing done
+	//Actions after the cart wheel window - Wheel repairing done
 	void CartWheelRepairingDone()
 	{
 		// The collider is turned off before the step logic so the finished tool cannot be used
@@ -302,7 +302,7 @@ public class Level5Scene : BaseMenu {
 		repairedWheel.SetActive (true);
 	}
 	
-	//Actions post Spell Checker Tool task - Cart window repiared
+	//Actions after the cart glass window - Cart window repaired
 	void CartGlassWindowRepaired()
 	{
 		windowTool.collider.enabled = false;
@@ -312,7 +312,7 @@ public class Level5Scene : BaseMenu {
 		glassWindowCrack.SetActive (false);
 	}
 	
-	//Actions post Grammar Guidance Rip Rewind Tool task - cleaning by towel
+	//Actions after cleaning by towel
 	void DirtRemoveDone()
 	{
 		towelTool.collider.enabled = false;
@@ -331,14 +331,14 @@ public class Level5Scene : BaseMenu {
 		//Reset color tutorial
 		handPaintPointer.SetActive(true);
 
-		// ColorItemClicked expects each color button's name to be a whole number used as an index
-		// into colors, for example "2" picks colors[2]; other names make int.Parse throw.
 		paintBrush.GetComponent <TweenAlpha>().PlayForward();
 
-		// Near-zero alpha hides the new roof color so painting can fade it in; exactly zero is not
-		// used.
+		// Each color button's name must be a whole number used as an index into colors, for
+		// example "2" picks colors[2]; other names make int.Parse throw.
 		cartRoof.GetComponent<UITexture>().color = colors[int.Parse(color.name)];
 		//Update and reset alpha for transition
+		// Near-zero alpha hides the new roof color so painting can fade it in; exactly zero is not
+		// used.
 		cartRoof.GetComponent<UITexture>().alpha = 0.001f;
 
 		//Apply selected color to brush

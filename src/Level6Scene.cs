@@ -45,7 +45,7 @@ public class Level6Scene : BaseMenu {
 			PlayerPrefs.SetString("IsLevel6UniqueUser","True");
 			PlayerPrefs.Save();
 		}
-		//Hastable for purchase obj label mapping
+		//Hashtable for gem obj label mapping
 		levelLabels = new Hashtable ();
 
 		// Keys must match the gem objects' names exactly, since ObjectsBtnCallBack looks up labels

@@ -30,7 +30,7 @@ public class Level7Scene : BaseMenu {
 			PlayerPrefs.Save();
 		}
 
-		//Mahacked logic
+		//Hacked logic
 		storyBoardPanel.SetActive (true);
 
 	}
