@@ -290,11 +290,11 @@ public class Level3Scene : BaseMenu
     #region CALLBACKS
     public void DressItemClicked(GameObject dress)
     {
-        LockUnlockItems script = dress.GetComponent<LockUnlockItems>();
+        LockUnlockItems clothItem = dress.GetComponent<LockUnlockItems>();
         SoundManager.Instance.PlayButtonClickSound();
 
         // A locked item opens the store and leaves the level state unchanged.
-        if (script.isLocked)
+        if (clothItem.isLocked)
         {
             MenuManager.Instance.PushMenu(GameManager.GameState.Store);
             return;
@@ -316,10 +316,10 @@ public class Level3Scene : BaseMenu
 
     public void ShoeItemClicked(GameObject shoe)
     {
-        LockUnlockItems script = shoe.GetComponent<LockUnlockItems>();
+        LockUnlockItems clothItem = shoe.GetComponent<LockUnlockItems>();
         SoundManager.Instance.PlayButtonClickSound();
 
-        if (script.isLocked)
+        if (clothItem.isLocked)
         {
             System.GC.Collect();
             MenuManager.Instance.PushMenu(GameManager.GameState.Store);

@@ -226,10 +226,10 @@ public class Level4Scene : BaseMenu
 
     public void ShoeItemClicked(GameObject shoe)
     {
-		LockUnlockItems script = shoe.GetComponent<LockUnlockItems> ();
+		LockUnlockItems clothItem = shoe.GetComponent<LockUnlockItems> ();
         SoundManager.Instance.PlayButtonClickSound();
 
-       if(script.isLocked){
+       if(clothItem.isLocked){
 			System.GC.Collect ();
 			MenuManager.Instance.PushMenu (GameManager.GameState.Store);
 			return;
